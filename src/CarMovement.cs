@@ -134,10 +134,9 @@ public class CarMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Removes the rating handlers added in Start. Unity does not call this by itself because it is
-    /// not OnDestroy.
+    /// Removes the rating handlers added in Start when the level is left.
     /// </summary>
-    void Destroy()
+    void OnDestroy()
     {
         UniRate.Instance.OnUserAttemptToRate -=
             OnUserAttemptToRate;
@@ -179,6 +178,7 @@ public class CarMovement : MonoBehaviour
         Suspension();
         Timer();
         InterstitialAdShow();
+        PromptRate();
     }
 
     /// <summary>
@@ -262,12 +262,12 @@ public class CarMovement : MonoBehaviour
         // sets, and Engine() is not called from Update.
         wheelFR.steerAngle = (float)(direksiyonaci / 10);
         wheelFL.steerAngle = (float)(direksiyonaci / 10);
-        // All four wheel meshes spin at the front-left collider's rpm, converted to degrees per
-        // frame. Example: 60 rpm gives 360 degrees per second.
+        // Each wheel mesh spins at its own collider's rpm, converted to degrees per frame.
+        // Example: 60 rpm gives 360 degrees per second.
         wheelFLtrans.Rotate(wheelFL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
-        wheelFRtrans.Rotate(wheelFL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
-        wheelRLtrans.Rotate(wheelFL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
-        wheelRRtrans.Rotate(wheelFL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+        wheelFRtrans.Rotate(wheelFR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+        wheelRLtrans.Rotate(wheelRL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+        wheelRRtrans.Rotate(wheelRR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
         // Only the front meshes get yaw from the steer angle. Subtracting the z angle keeps the
         // visible heading from drifting as the mesh spins.
         wheelFLtrans.transform.localEulerAngles = new Vector3(wheelFLtrans.transform.localEulerAngles.x, wheelFL.steerAngle - wheelFLtrans.localEulerAngles.z, wheelFLtrans.transform.localEulerAngles.z);
@@ -984,9 +984,8 @@ public class CarMovement : MonoBehaviour
             seconds = timer % 60;	// set seconds variable to be the remainder when var 'time' is divided by 60
             minutes = timer / 60;
 
-            // The threshold is 9.5 rather than 10, so between 9.5 and 10 seconds the display shows
-            // "0:9" with no leading zero.
-            if (seconds < 9.5f)
+            // Below 10 seconds the shown whole seconds get a leading zero.
+            if (seconds < 10f)
             {
                 timerText.text = "" + Mathf.Floor(minutes) + ":0" + Mathf.Floor(seconds);
             }
