@@ -251,34 +251,24 @@ public class JobTests : IDisposable
     }
 
     [Theory]
-    [InlineData(false, 0, 6)]
-    [InlineData(false, -100, 6)]
-    [InlineData(true, -100, 15)]
-    [InlineData(true, 100, 15)]
-    [InlineData(true, 0, 6)]
-    public void BrakeFactorsByGearAndDirection(bool reverse, float rpm, float brakeTorque)
+    [InlineData(false, 0, 900, 0, 6)]
+    [InlineData(false, -100, 900, 0, 6)]
+    [InlineData(true, -100, 900, 0, 15)]
+    [InlineData(true, 100, 900, 0, 15)]
+    [InlineData(true, 0, 900, 0, 6)]
+    [InlineData(false, 239, 1200, 12, 0)]
+    [InlineData(false, 248, 1200, 0, 0)]
+    [InlineData(true, -124, 1200, -9, 0)]
+    [InlineData(true, -133, 1200, 0, 0)]
+    public void BrakeFactorsAndGasCutOffFollowGearAndSpeed(bool reverse, float rpm, float x, float motorTorque, float brakeTorque)
     {
         if (reverse)
         {
             Play("touch began 1200 450");
         }
-        Play("rpm " + rpm, "touch moved 900 90", "frame");
-        Assert.Equal(brakeTorque, host.car.wheelFL.brakeTorque);
-    }
-
-    [Theory]
-    [InlineData(false, 239, 12)]
-    [InlineData(false, 248, 0)]
-    [InlineData(true, -124, -9)]
-    [InlineData(true, -133, 0)]
-    public void GasCutsOffAtTheSpeedLimits(bool reverse, float rpm, float motorTorque)
-    {
-        if (reverse)
-        {
-            Play("touch began 1200 450");
-        }
-        Play("rpm " + rpm, "touch moved 1200 90", "frame");
+        Play("rpm " + rpm, "touch moved " + x + " 90", "frame");
         Assert.Equal(motorTorque, host.car.wheelFL.motorTorque);
+        Assert.Equal(brakeTorque, host.car.wheelFL.brakeTorque);
     }
 
     [Theory]
