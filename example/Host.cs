@@ -151,10 +151,10 @@ public class Host : IDisposable
         car.wheelFR = Wheel(0.8f, 1.3f);
         car.wheelRL = Wheel(-0.8f, -1.3f);
         car.wheelRR = Wheel(0.8f, -1.3f);
-        car.wheelFLtrans = new Transform { name = "wheelFLtrans" };
-        car.wheelFRtrans = new Transform { name = "wheelFRtrans" };
-        car.wheelRLtrans = new Transform { name = "wheelRLtrans" };
-        car.wheelRRtrans = new Transform { name = "wheelRRtrans" };
+        car.wheelFLtrans = new Transform();
+        car.wheelFRtrans = new Transform();
+        car.wheelRLtrans = new Transform();
+        car.wheelRRtrans = new Transform();
         // Every texture, clip and skin gets a blank placeholder named after its field.
         foreach (FieldInfo field in typeof(CarMovement).GetFields())
         {

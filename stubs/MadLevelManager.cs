@@ -11,8 +11,7 @@ namespace MadLevelManager
         public enum Type
         {
             Other,
-            Level,
-            Extra
+            Level
         }
 
         // Every scene of the game in order, with its type.
