@@ -114,6 +114,11 @@ public class CarMovement : MonoBehaviour
 
     void AdMobInterstitial()
     {
+        // The previous level's interstitial is released before a new one takes its place.
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd("ca-app-pub-0000000000000000/0000000000");
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);

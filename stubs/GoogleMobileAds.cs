@@ -34,6 +34,12 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Console.WriteLine("ad: interstitial shown");
         }
+
+        public void Destroy()
+        {
+            loaded = false;
+            Console.WriteLine("ad: interstitial destroyed");
+        }
     }
 
     public class BannerView
