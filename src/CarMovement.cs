@@ -658,8 +658,8 @@ public class CarMovement : MonoBehaviour
                         // the bottom, while GUI y counts from the top.
                         if (myTouch.position.x > (0f) && myTouch.position.y < (Screen.height / 2) && myTouch.position.x < (Screen.height / 2) && myTouch.position.y > (0f))
                         {
-                            ilkdokunmax = (double)myTouch.position.x;
-                            ilkdokunmay = (double)myTouch.position.y;
+                            ilkdokunmax = myTouch.position.x;
+                            ilkdokunmay = myTouch.position.y;
                             direksiyondami = true;
                             deger = direksiyonaci;
                         }
@@ -676,13 +676,13 @@ public class CarMovement : MonoBehaviour
                                 ilkkezb = false;
                                 ilkkezc = false;
                                 ilkkezd = false;
-                                ilkdokunmax = (double)myTouch.position.x;
-                                ilkdokunmay = (double)myTouch.position.y;
+                                ilkdokunmax = myTouch.position.x;
+                                ilkdokunmay = myTouch.position.y;
                                 ilkkeza = true;
                                 deger = direksiyonaci;
                             }
-                            dokunmax = (double)myTouch.position.x;
-                            dokunmay = (double)myTouch.position.y;
+                            dokunmax = myTouch.position.x;
+                            dokunmay = myTouch.position.y;
                             // Upper-left quadrant of the wheel. Dragging one screen height in x or
                             // y turns the wheel 360 degrees, added to the angle held when this
                             // quadrant was entered. Example: on a 720 px tall screen, a 72 px drag
@@ -707,13 +707,13 @@ public class CarMovement : MonoBehaviour
                                 ilkkeza = false;
                                 ilkkezc = false;
                                 ilkkezd = false;
-                                ilkdokunmax = (double)myTouch.position.x;
-                                ilkdokunmay = (double)myTouch.position.y;
+                                ilkdokunmax = myTouch.position.x;
+                                ilkdokunmay = myTouch.position.y;
                                 ilkkezb = true;
                                 deger = direksiyonaci;
                             }
-                            dokunmax = (double)myTouch.position.x;
-                            dokunmay = (double)myTouch.position.y;
+                            dokunmax = myTouch.position.x;
+                            dokunmay = myTouch.position.y;
                             // Upper-right quadrant: moving up turns the other way, so the y term
                             // is negated. This matches a clockwise circular drag around the wheel
                             // centre.
@@ -734,13 +734,13 @@ public class CarMovement : MonoBehaviour
                                 ilkkeza = false;
                                 ilkkezb = false;
                                 ilkkezd = false;
-                                ilkdokunmax = (double)myTouch.position.x;
-                                ilkdokunmay = (double)myTouch.position.y;
+                                ilkdokunmax = myTouch.position.x;
+                                ilkdokunmay = myTouch.position.y;
                                 ilkkezc = true;
                                 deger = direksiyonaci;
                             }
-                            dokunmax = (double)myTouch.position.x;
-                            dokunmay = (double)myTouch.position.y;
+                            dokunmax = myTouch.position.x;
+                            dokunmay = myTouch.position.y;
                             // Lower-left quadrant: the x term is negated and the y term kept, to
                             // follow the same circular direction.
                             direksiyonaci = (-360) * (dokunmax - ilkdokunmax) / Screen.height + (360) * (dokunmay - ilkdokunmay) / Screen.height + deger;
@@ -760,13 +760,13 @@ public class CarMovement : MonoBehaviour
                                 ilkkeza = false;
                                 ilkkezb = false;
                                 ilkkezc = false;
-                                ilkdokunmax = (double)myTouch.position.x;
-                                ilkdokunmay = (double)myTouch.position.y;
+                                ilkdokunmax = myTouch.position.x;
+                                ilkdokunmay = myTouch.position.y;
                                 ilkkezd = true;
                                 deger = direksiyonaci;
                             }
-                            dokunmax = (double)myTouch.position.x;
-                            dokunmay = (double)myTouch.position.y;
+                            dokunmax = myTouch.position.x;
+                            dokunmay = myTouch.position.y;
                             // Lower-right quadrant: both terms are negated.
                             direksiyonaci = (-360) * (dokunmax - ilkdokunmax) / Screen.height + (-360) * (dokunmay - ilkdokunmay) / Screen.height + deger;
                             if (direksiyonaci > 360)
