@@ -780,10 +780,10 @@ public class CarMovement : MonoBehaviour
                         }
                         else
                         {
-                            this.ilkkeza = false;
-                            this.ilkkezb = false;
-                            this.ilkkezc = false;
-                            this.ilkkezd = false;
+                            ilkkeza = false;
+                            ilkkezb = false;
+                            ilkkezc = false;
+                            ilkkezd = false;
                         }
                     }
                     // Any touch ending on the left half releases the wheel, even one that never
